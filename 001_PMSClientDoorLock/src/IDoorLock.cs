@@ -1,0 +1,2 @@
+using PMS.Client.DoorLock.Model;
+using System;namespace PMS.Client.DoorLock {public interface IDoorLock {bool Init();bool EndSession();bool IssueCard(string registerId, string roomBuildingCode, string roomFloorCode,string roomNo,string guestName,DateTime checkInDate, DateTime checkInTime, DateTime checkOutDate, DateTime checkOutTime, out long cardNo);bool ReadCard(out long cardNo);bool EraseCard();}}

@@ -1,0 +1,214 @@
+using PMS.Client.DoorLock.Manager;
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Windows.Forms;
+
+namespace PMS.Client.DoorLock.Selvatix
+{
+    /// <summary>
+    /// The encoder programs and settings files share FILE_DIR. Each call writes its inputs there,
+    /// runs one program, and then reads RESULT_FILE.
+    /// </summary>
+    public class SelvatixDoorLock : IDoorLock
+    {
+        private static string FILE_DIR = "C:\\selvatix";
+
+        private static string ROOM_FILE = "room.ini";
+
+        private static string READ_ROOM_FILE = "readroom.ini";
+
+        private static string DATE_FILE = "date.ini";
+
+        private static string TIME_FILE = "time.ini";
+
+        private static string READ_DATE_FILE = "readtime.ini";
+
+        private static string TYPE_FILE = "type.ini";
+
+        private static string RESULT_FILE = "sg.ini";
+
+        private static string DUKA_EXE = "duka.exe";
+
+        private static string ZHIKA_EXE = "zhika.exe";
+
+        private static string XIAO_KA = "xiaoka.exe";
+
+        public SelvatixDoorLock()
+        {
+        }
+
+        public bool Init()
+        {
+            return true;
+        }
+
+        public bool EndSession()
+        {
+            return true;
+        }
+
+        public bool IssueCard(string registerId, string roomBuildingCode, string roomFloorCode, string roomNo, string guestName, DateTime checkInDate, DateTime checkInTime, DateTime checkOutDate, DateTime checkOutTime, out long cardNo)
+        {
+            this.WriteInfo(SelvatixDoorLock.ROOM_FILE, roomNo);
+            // Only whole calendar days count. Times are ignored, so a one-night stay writes "1"
+            // and a same-day stay writes "0".
+            this.WriteInfo(SelvatixDoorLock.DATE_FILE, checkOutDate.Date.Subtract(checkInDate.Date).Days.ToString());
+            this.WriteInfo(SelvatixDoorLock.TIME_FILE, checkOutTime.ToString("HH:mm"));
+            this.WriteInfo(SelvatixDoorLock.TYPE_FILE, "1");
+            this.Execute(SelvatixDoorLock.ZHIKA_EXE);
+            // Only "1" counts as success. Any other code, including "" from a failed read, is
+            // shown and gives -1.
+            string str = this.ReadInfo(SelvatixDoorLock.RESULT_FILE);
+            if (str == "1")
+            {
+                // The card number is roomNo followed by the check-in time as yyyyMMddHHmm. Room
+                // "305" gives "305" plus twelve digits. long.Parse throws if roomNo has non-digits
+                // or the total is over 19 digits, so the room number can have at most 7 digits.
+                cardNo = long.Parse(string.Concat(roomNo, checkInDate.ToString("yyyyMMddHHmm")));
+                return true;
+            }
+            else
+            {
+                this.ShowWriteInfo(str);
+                cardNo = -1L;
+                return false;
+            }
+        }
+
+        public bool ReadCard(out long cardNo)
+        {
+            this.Execute(SelvatixDoorLock.DUKA_EXE);
+            string info = this.ReadInfo(SelvatixDoorLock.RESULT_FILE);
+            if (info == "1")
+            {
+                string str = this.ReadInfo(SelvatixDoorLock.READ_ROOM_FILE);
+                // The encoder writes the time with a two-digit year and may add quote marks. The
+                // quotes are blanked and trimmed before the exact parse, which throws on any other
+                // layout.
+                DateTime dateTime = DateTime.ParseExact(this.ReadInfo(SelvatixDoorLock.READ_DATE_FILE).Replace('"', ' ').Trim(), "yy-MM-dd HH:mm:ss", null);
+                // This is built the same way as the number in IssueCard, so a card that was read
+                // back matches the number it got when it was issued.
+                cardNo = long.Parse(string.Concat(str, dateTime.ToString("yyyyMMddHHmm")));
+                return true;
+            }
+            else
+            {
+                this.ShowReadInfo(info);
+                cardNo = -1L;
+                return false;
+            }
+        }
+
+        public bool EraseCard()
+        {
+            this.Execute(SelvatixDoorLock.XIAO_KA);
+            string str = this.ReadInfo(SelvatixDoorLock.RESULT_FILE);
+            // A failed read returns "", which also counts as a failure here.
+            if (str != "1")
+            {
+                this.ShowWriteInfo(str);
+                return false;
+            }
+            else
+            {
+                return true;
+            }
+        }
+
+        private void WriteInfo(string fileName, string info)
+        {
+            try
+            {
+                File.WriteAllText(string.Concat(SelvatixDoorLock.FILE_DIR, "\\", fileName), info);
+            }
+            catch (Exception exception)
+            {
+                this.AddMessage(exception.Message);
+            }
+        }
+
+        private string ReadInfo(string fileName)
+        {
+            string empty;
+            try
+            {
+                // Line breaks are blanked and the text is trimmed so it compares equal to codes
+                // such as "1". A read failure returns "", which matches no success code.
+                empty = File.ReadAllText(string.Concat(SelvatixDoorLock.FILE_DIR, "\\", fileName)).Replace('\n', ' ').Replace('\r', ' ').Trim();
+            }
+            catch (Exception exception)
+            {
+                this.AddMessage(exception.Message);
+                empty = "";
+            }
+            return empty;
+        }
+
+        private void Execute(string name)
+        {
+            Process process = new Process();
+            process.StartInfo.FileName = name;
+            process.Start();
+            // The result file is read only after the encoder program has exited, so it holds this
+            // run's result.
+            while (!process.HasExited)
+            {
+            }
+        }
+
+        private void ShowWriteInfo(string value)
+        {
+            string str = "";
+            switch (value)
+            {
+                case "1":
+                    str = "制卡成功";
+                    break;
+                case "2":
+                    str = "没有插卡,或卡片已损坏";
+                    break;
+                case "3":
+                    str = "计算机接收数据错误";
+                    break;
+                case "4":
+                    str = "通信端口无响应";
+                    break;
+                case "6":
+                    str = "程序没有检测到制卡机";
+                    break;
+            }
+            // A code with no case in the switch leaves str empty, but the timestamped message is
+            // still added.
+            this.AddMessage(str);
+        }
+
+        private void ShowReadInfo(string value)
+        {
+            string str = "";
+            switch (value)
+            {
+                case "0":
+                    str = "不是宾客卡";
+                    break;
+                case "3":
+                case "4":
+                    str = "没有插卡,或卡片已损坏";
+                    break;
+                case "5":
+                    str = "通信端口无响应";
+                    break;
+                case "6":
+                    str = "程序没有检测到制卡机";
+                    break;
+            }
+            this.AddMessage(str);
+        }
+
+        private void AddMessage(string message)
+        {
+            message = string.Concat(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), "-->", message, Environment.NewLine);
+            MessageManager.GetInstance().AddMessage(message);
+        }
+    }
+}
