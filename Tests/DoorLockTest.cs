@@ -105,8 +105,9 @@ namespace PMS.Client.DoorLock.Tests
             Environment.CurrentDirectory = Directory.CreateDirectory(Path.Combine(Path.GetTempPath() , Guid.NewGuid().ToString())).FullName;
             try
             {
-                Assert.True(ClientSettingManager.GetInstance().LoadSetting().DoorLockSetting.IsDisabled);
-                Assert.Equal(1 , ClientSettingManager.GetInstance().LoadSetting().DoorLockSetting.DelayMinute);
+                Model.DoorLockSetting defaults = ClientSettingManager.GetInstance().LoadSetting().DoorLockSetting;
+                Assert.True(defaults.IsDisabled);
+                Assert.Equal(1 , defaults.DelayMinute);
             }
             finally
             {
