@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
@@ -79,6 +82,29 @@ namespace PMS.Client.DoorLock.Tests
             Assert.Contains("<ResultCode>200</ResultCode><ResultMessage>读卡成功</ResultMessage><CardNo>305" , Send(READ_CARD));
             Assert.Contains("<ResultCode>200</ResultCode><ResultMessage>注销卡成功</ResultMessage>" , Send(ERASE_CARD));
             Assert.Contains("<ResultCode>500</ResultCode><ResultMessage>读卡失败</ResultMessage>" , Send(READ_CARD));
+
+            // A room number that is not a number gives the card the number -1, issued and read.
+            Assert.Contains("<ResultCode>200</ResultCode><ResultMessage>发卡成功</ResultMessage><CardNo>-1</CardNo>" , Send(ISSUE_CARD.Replace(">305<" , ">A-305<")));
+            Assert.Contains("<ResultCode>200</ResultCode><ResultMessage>读卡成功</ResultMessage><CardNo>-1</CardNo>" , Send(READ_CARD));
+
+            // No card is made when the room file cannot be written.
+            File.Delete("C:/selvatix/room.ini");
+            Directory.CreateDirectory("C:/selvatix/room.ini");
+            try
+            {
+                Assert.Contains("<ResultCode>500</ResultCode><ResultMessage>发卡失败</ResultMessage>" , Send(ISSUE_CARD));
+            }
+            finally
+            {
+                Directory.Delete("C:/selvatix/room.ini");
+            }
+
+            // The server listens on this computer only.
+            IPAddress address = NetworkInterface.GetAllNetworkInterfaces().SelectMany(n => n.GetIPProperties().UnicastAddresses).Select(a => a.Address).First(a => a.AddressFamily == AddressFamily.InterNetwork && !IPAddress.IsLoopback(a));
+            using ( TcpClient client = new TcpClient() )
+            {
+                Assert.Throws<SocketException>(( ) => client.Connect(address , 8886));
+            }
             Assert.Contains("门锁接口监听服务器已经启动" , Messages());
             Assert.Contains("不是宾客卡" , Messages());
 

@@ -50,12 +50,19 @@ namespace PMS.Client.DoorLock.Selvatix
 
         public bool IssueCard(string registerId, string roomBuildingCode, string roomFloorCode, string roomNo, string guestName, DateTime checkInDate, DateTime checkInTime, DateTime checkOutDate, DateTime checkOutTime, out long cardNo)
         {
-            this.WriteInfo(SelvatixDoorLock.ROOM_FILE, roomNo);
+            bool written = this.WriteInfo(SelvatixDoorLock.ROOM_FILE, roomNo);
             // Only whole calendar days count. Times are ignored, so a one-night stay writes "1"
             // and a same-day stay writes "0".
-            this.WriteInfo(SelvatixDoorLock.DATE_FILE, checkOutDate.Date.Subtract(checkInDate.Date).Days.ToString());
-            this.WriteInfo(SelvatixDoorLock.TIME_FILE, checkOutTime.ToString("HH:mm"));
-            this.WriteInfo(SelvatixDoorLock.TYPE_FILE, "1");
+            written &= this.WriteInfo(SelvatixDoorLock.DATE_FILE, checkOutDate.Date.Subtract(checkInDate.Date).Days.ToString());
+            written &= this.WriteInfo(SelvatixDoorLock.TIME_FILE, checkOutTime.ToString("HH:mm"));
+            written &= this.WriteInfo(SelvatixDoorLock.TYPE_FILE, "1");
+            // A file that could not be written would leave the previous card's data for the
+            // encoder, so no card is made.
+            if (!written)
+            {
+                cardNo = -1L;
+                return false;
+            }
             this.Execute(SelvatixDoorLock.ZHIKA_EXE);
             // Only "1" counts as success. Any other code, including "" from a failed read, is
             // shown and gives -1.
@@ -63,9 +70,12 @@ namespace PMS.Client.DoorLock.Selvatix
             if (str == "1")
             {
                 // The card number is roomNo followed by the check-in time as yyyyMMddHHmm. Room
-                // "305" gives "305" plus twelve digits. long.Parse throws if roomNo has non-digits
-                // or the total is over 19 digits, so the room number can have at most 7 digits.
-                cardNo = long.Parse(string.Concat(roomNo, checkInDate.ToString("yyyyMMddHHmm")));
+                // "305" gives "305" plus twelve digits. A room number with non-digits or more than
+                // 7 digits gives no number: the card is made and cardNo is -1.
+                if (!long.TryParse(string.Concat(roomNo, checkInDate.ToString("yyyyMMddHHmm")), out cardNo))
+                {
+                    cardNo = -1L;
+                }
                 return true;
             }
             else
@@ -88,8 +98,11 @@ namespace PMS.Client.DoorLock.Selvatix
                 // layout.
                 DateTime dateTime = DateTime.ParseExact(this.ReadInfo(SelvatixDoorLock.READ_DATE_FILE).Replace('"', ' ').Trim(), "yy-MM-dd HH:mm:ss", null);
                 // This is built the same way as the number in IssueCard, so a card that was read
-                // back matches the number it got when it was issued.
-                cardNo = long.Parse(string.Concat(str, dateTime.ToString("yyyyMMddHHmm")));
+                // back matches the number it got when it was issued, -1 when that room gives none.
+                if (!long.TryParse(string.Concat(str, dateTime.ToString("yyyyMMddHHmm")), out cardNo))
+                {
+                    cardNo = -1L;
+                }
                 return true;
             }
             else
@@ -116,15 +129,17 @@ namespace PMS.Client.DoorLock.Selvatix
             }
         }
 
-        private void WriteInfo(string fileName, string info)
+        private bool WriteInfo(string fileName, string info)
         {
             try
             {
                 File.WriteAllText(string.Concat(SelvatixDoorLock.FILE_DIR, "\\", fileName), info);
+                return true;
             }
             catch (Exception exception)
             {
                 this.AddMessage(exception.Message);
+                return false;
             }
         }
 
@@ -149,12 +164,16 @@ namespace PMS.Client.DoorLock.Selvatix
         {
             Process process = new Process();
             process.StartInfo.FileName = name;
+            // With UseShellExecute, the program is looked for in the working directory, FILE_DIR,
+            // and runs there.
+            process.StartInfo.WorkingDirectory = SelvatixDoorLock.FILE_DIR;
             process.Start();
             // The result file is read only after the encoder program has exited, so it holds this
             // run's result.
             while (!process.HasExited)
             {
             }
+            process.Dispose();
         }
 
         private void ShowWriteInfo(string value)

@@ -62,7 +62,7 @@ namespace PMS.Client.DoorLock.Manager
         {
 
 
-            string address = "0.0.0.0";
+            string address = "127.0.0.1";
             int port = 8886;
             IPAddress ip = IPAddress.Parse(address);
             IPEndPoint point = new IPEndPoint(ip , port);
