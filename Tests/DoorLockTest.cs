@@ -22,7 +22,7 @@ namespace PMS.Client.DoorLock.Tests
     {
         public ServerFixture( )
         {
-            Environment.CurrentDirectory = Path.Combine(AppDomain.CurrentDomain.BaseDirectory , "../../../../001_PMSClientDoorLock/bin/Debug/net48");
+            Environment.CurrentDirectory = Path.Combine(AppDomain.CurrentDomain.BaseDirectory , "../../../../PMS.Client.DoorLock/bin/Debug/net48");
             XmlConfigurator.Configure(new FileInfo("PMS.Client.DoorLock.exe.config"));
             SocketServer.GetInstance().Start();
         }
