@@ -22,7 +22,7 @@ namespace PMS.Client.DoorLock.Selvatix
 
         private static string TIME_FILE = "time.ini";
 
-        private static string READ_DATE_FILE = "readtime.ini";
+        private static string READ_TIME_FILE = "readtime.ini";
 
         private static string TYPE_FILE = "type.ini";
 
@@ -32,7 +32,7 @@ namespace PMS.Client.DoorLock.Selvatix
 
         private static string ZHIKA_EXE = "zhika.exe";
 
-        private static string XIAO_KA = "xiaoka.exe";
+        private static string XIAOKA_EXE = "xiaoka.exe";
 
         public SelvatixDoorLock()
         {
@@ -66,8 +66,8 @@ namespace PMS.Client.DoorLock.Selvatix
             this.Execute(SelvatixDoorLock.ZHIKA_EXE);
             // Only "1" counts as success. Any other code, including "" from a failed read, is
             // shown and gives -1.
-            string str = this.ReadInfo(SelvatixDoorLock.RESULT_FILE);
-            if (str == "1")
+            string result = this.ReadInfo(SelvatixDoorLock.RESULT_FILE);
+            if (result == "1")
             {
                 // The card number is roomNo followed by the check-in time as yyyyMMddHHmm. Room
                 // "305" gives "305" plus twelve digits. A room number with non-digits or more than
@@ -80,7 +80,7 @@ namespace PMS.Client.DoorLock.Selvatix
             }
             else
             {
-                this.ShowWriteInfo(str);
+                this.ShowWriteInfo(result);
                 cardNo = -1L;
                 return false;
             }
@@ -92,14 +92,14 @@ namespace PMS.Client.DoorLock.Selvatix
             string info = this.ReadInfo(SelvatixDoorLock.RESULT_FILE);
             if (info == "1")
             {
-                string str = this.ReadInfo(SelvatixDoorLock.READ_ROOM_FILE);
+                string roomNo = this.ReadInfo(SelvatixDoorLock.READ_ROOM_FILE);
                 // The encoder writes the time with a two-digit year and may add quote marks. The
                 // quotes are blanked and trimmed before the exact parse, which throws on any other
                 // layout.
-                DateTime dateTime = DateTime.ParseExact(this.ReadInfo(SelvatixDoorLock.READ_DATE_FILE).Replace('"', ' ').Trim(), "yy-MM-dd HH:mm:ss", null);
+                DateTime dateTime = DateTime.ParseExact(this.ReadInfo(SelvatixDoorLock.READ_TIME_FILE).Replace('"', ' ').Trim(), "yy-MM-dd HH:mm:ss", null);
                 // This is built the same way as the number in IssueCard, so a card that was read
                 // back matches the number it got when it was issued, -1 when that room gives none.
-                if (!long.TryParse(string.Concat(str, dateTime.ToString("yyyyMMddHHmm")), out cardNo))
+                if (!long.TryParse(string.Concat(roomNo, dateTime.ToString("yyyyMMddHHmm")), out cardNo))
                 {
                     cardNo = -1L;
                 }
@@ -115,12 +115,12 @@ namespace PMS.Client.DoorLock.Selvatix
 
         public bool EraseCard()
         {
-            this.Execute(SelvatixDoorLock.XIAO_KA);
-            string str = this.ReadInfo(SelvatixDoorLock.RESULT_FILE);
+            this.Execute(SelvatixDoorLock.XIAOKA_EXE);
+            string result = this.ReadInfo(SelvatixDoorLock.RESULT_FILE);
             // A failed read returns "", which also counts as a failure here.
-            if (str != "1")
+            if (result != "1")
             {
-                this.ShowWriteInfo(str);
+                this.ShowWriteInfo(result);
                 return false;
             }
             else
@@ -145,19 +145,19 @@ namespace PMS.Client.DoorLock.Selvatix
 
         private string ReadInfo(string fileName)
         {
-            string empty;
+            string info;
             try
             {
                 // Line breaks are blanked and the text is trimmed so it compares equal to codes
                 // such as "1". A read failure returns "", which matches no success code.
-                empty = File.ReadAllText(string.Concat(SelvatixDoorLock.FILE_DIR, "\\", fileName)).Replace('\n', ' ').Replace('\r', ' ').Trim();
+                info = File.ReadAllText(string.Concat(SelvatixDoorLock.FILE_DIR, "\\", fileName)).Replace('\n', ' ').Replace('\r', ' ').Trim();
             }
             catch (Exception exception)
             {
                 this.AddMessage(exception.Message);
-                empty = "";
+                info = "";
             }
-            return empty;
+            return info;
         }
 
         private void Execute(string name)
@@ -178,50 +178,50 @@ namespace PMS.Client.DoorLock.Selvatix
 
         private void ShowWriteInfo(string value)
         {
-            string str = "";
+            string message = "";
             switch (value)
             {
                 case "1":
-                    str = "制卡成功";
+                    message = "制卡成功";
                     break;
                 case "2":
-                    str = "没有插卡,或卡片已损坏";
+                    message = "没有插卡,或卡片已损坏";
                     break;
                 case "3":
-                    str = "计算机接收数据错误";
+                    message = "计算机接收数据错误";
                     break;
                 case "4":
-                    str = "通信端口无响应";
+                    message = "通信端口无响应";
                     break;
                 case "6":
-                    str = "程序没有检测到制卡机";
+                    message = "程序没有检测到制卡机";
                     break;
             }
-            // A code with no case in the switch leaves str empty, but the timestamped message is
+            // A code with no case in the switch leaves the text empty, but the timestamped message is
             // still added.
-            this.AddMessage(str);
+            this.AddMessage(message);
         }
 
         private void ShowReadInfo(string value)
         {
-            string str = "";
+            string message = "";
             switch (value)
             {
                 case "0":
-                    str = "不是宾客卡";
+                    message = "不是宾客卡";
                     break;
                 case "3":
                 case "4":
-                    str = "没有插卡,或卡片已损坏";
+                    message = "没有插卡,或卡片已损坏";
                     break;
                 case "5":
-                    str = "通信端口无响应";
+                    message = "通信端口无响应";
                     break;
                 case "6":
-                    str = "程序没有检测到制卡机";
+                    message = "程序没有检测到制卡机";
                     break;
             }
-            this.AddMessage(str);
+            this.AddMessage(message);
         }
 
         private void AddMessage(string message)

@@ -83,8 +83,8 @@ namespace PMS.Client.DoorLock.Manager
                     client = socket.Accept();
                     var buffer = new Byte[1000];
                     var count = client.Receive(buffer);
-                    var str = Encoding.UTF8.GetString(buffer , 0 , count);
-                    var result = ProcessRequest(str);
+                    var request = Encoding.UTF8.GetString(buffer , 0 , count);
+                    var result = ProcessRequest(request);
                     client.Send(Encoding.UTF8.GetBytes(result.ToString()));
                     client.Close();
 
