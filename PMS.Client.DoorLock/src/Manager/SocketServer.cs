@@ -198,14 +198,12 @@ namespace PMS.Client.DoorLock.Manager
             var checkOutDate = DateTime.ParseExact(root.ChildNodes[8].InnerText + " " + root.ChildNodes[9].InnerText , "yyyy-MM-dd HH:mm" , null);
             checkOutDate = checkOutDate.AddMinutes(-setting.DelayMinute);
             var checkOutTime = checkOutDate;
-            bool result = DoorLockManager.GetInstance().IssueCard(registerId , roomBuildingCode , roomFloorCode , roomNo , guestName , checkInDate , checkInTime , checkOutDate , checkOutTime , out cardNo);
-            return result;
+            return DoorLockManager.GetInstance().IssueCard(registerId , roomBuildingCode , roomFloorCode , roomNo , guestName , checkInDate , checkInTime , checkOutDate , checkOutTime , out cardNo);
         }
 
         private bool ReadCard( out long cardNo )
         {
-            var result = DoorLockManager.GetInstance().ReadCard(out cardNo);
-            return result;
+            return DoorLockManager.GetInstance().ReadCard(out cardNo);
         }
 
         private bool EraseCard( )
