@@ -197,8 +197,8 @@ namespace PMS.Client.DoorLock.Selvatix
                     message = "程序没有检测到制卡机";
                     break;
             }
-            // A code with no case in the switch leaves the text empty, but the timestamped message is
-            // still added.
+            // A code with no case in the switch leaves the text empty, but the timestamped message
+            // is still added.
             this.AddMessage(message);
         }
 
